@@ -1,0 +1,19 @@
+using UnityEngine;
+using Photon.Pun;
+
+public class AttackCollisionCheck : MonoBehaviourPunCallbacks
+{
+    public static bool trigger;
+    public static string coltag;
+    public static GameObject colobj;
+    void OnTriggerStay2D(Collider2D collision)
+    {
+        trigger = true;
+        coltag = collision.tag;
+        colobj = collision.gameObject;
+    }
+    void OnTriggerExit2D(Collider2D collision)
+    {
+        trigger = false;
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class ChestCollider : MonoBehaviour
+{
+    public bool triggered;
+    public GameObject colObj;
+
+    public ChestScript chestScript;
+    void OnTriggerEnter2D(Collider2D collision)
+    {
+        if (collision.CompareTag("Player")) chestScript.OnTriggger(collision);
+    }
+    void OnTriggerExit2D(Collider2D collision)
+    {
+        if (collision.CompareTag("Player")) chestScript.OnExxxit(collision);
+    }
+}

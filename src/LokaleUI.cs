@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using Photon.Pun;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class LokaleUI : MonoBehaviourPunCallbacks
+{
+    public List<Sprite> HealthSprites;
+    
+    public List<Image> HealthBarImages;
+
+    public static int health;
+
+    void Update()
+    {
+        for (int i = 0; i < HealthBarImages.Count; i++)
+        {
+            if (int.Parse(Mathf.Floor(health / 5).ToString()) >= i + 1)
+            {
+                HealthBarImages[i].sprite = HealthSprites[5];
+            }
+            else if ((int.Parse(Mathf.Floor(health / 5).ToString()) + 1) >= i + 1)
+            {
+                HealthBarImages[i].sprite = HealthSprites[health - (int.Parse(Mathf.Floor(health / 5).ToString()) * 5)];
+            }
+            else
+            {
+                HealthBarImages[i].sprite = HealthSprites[0];
+            }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using Photon.Pun;
+using UnityEngine;
+
+public class OfflineDisable : MonoBehaviour
+{
+ private void Update()
+ {
+     if (PhotonNetwork.IsConnected)
+     {
+        
+     }
+ }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TreeHitCkeck : MonoBehaviour
+{
+
+
+    void OnMouseDown()
+    {
+        transform.parent.GetComponent<TreeScript>().OnMouseDownFake();
+    }
+}
