@@ -1,0 +1,4 @@
+namespace elnotec.Utilities
+{
+    public enum MarkerType { None, Custom, Player, Chest, Tree }
+}
