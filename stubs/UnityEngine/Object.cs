@@ -24,8 +24,8 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object => Engine.Instantiate(original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Instantiate(original, parent);
         public static T FindObjectOfType<T>() => FindObjectsOfType<T>().FirstOrDefault();
-        public static T[] FindObjectsOfType<T>() =>
-            Engine.Live().SelectMany(go => go.components).OfType<T>().ToArray();
+        public static T[] FindObjectsOfType<T>(bool includeInactive = false) =>
+            (includeInactive ? Engine.objects.ToArray() : Engine.Live()).SelectMany(go => go.components).OfType<T>().ToArray();
     }
 
     public class GameObject : Object
@@ -59,6 +59,7 @@ namespace UnityEngine
             return c;
         }
         public T GetComponent<T>() => components.Where(c => c.Alive).OfType<T>().FirstOrDefault();
+        public T[] GetComponents<T>() => components.Where(c => c.Alive).OfType<T>().ToArray();
         public T GetComponentInChildren<T>() =>
             GetComponent<T>() is T own ? own
             : transform.children.Select(c => c.gameObject.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
