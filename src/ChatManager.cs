@@ -101,6 +101,7 @@ public class ChatManager : MonoBehaviour, IChatClientListener
        if (subed == false && SceneManager.GetActiveScene().name == "Island_Online" && PhotonNetwork.InRoom)
         {
             subed = true;
+            chatclient.Subscribe(new string[] { "PRIVATE " + PhotonNetwork.CurrentRoom.Name });
         }
 
         string messages = "";

@@ -61,6 +61,7 @@ public class Horse : MonoBehaviourPunCallbacks, IPunObservable
                     if (PlayerSyncID == Player.GetComponent<PhotonView>().ViewID)
                     {
                         photonView.RPC("ExitHorse", RpcTarget.All);
+                        Player.GetComponent<MovementScript>().enabled = true;
                     }
                 }
             }

@@ -194,7 +194,7 @@ public class Inventory : MonoBehaviourPunCallbacks, IPunObservable
 
     public void RemoveColliding(GameObject ItemGO, bool destroy)
     {
-        var tempcount = CollidingItemsCount[0];
+        var tempcount = CollidingItemsCount[CollidingItemsGO.IndexOf(ItemGO)];
         CollidingItems.Remove(ItemGO.name);
         CollidingItemsCount.Remove(tempcount);
         CollidingItemsGO.Remove(ItemGO);

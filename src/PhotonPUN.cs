@@ -87,7 +87,7 @@ public class PhotonPUN : MonoBehaviourPunCallbacks
     }
     public override void OnJoinedRoom()
     {
-        
+        PhotonNetwork.Instantiate(PlayerPrefab.name, Vector3.zero, Quaternion.identity);
     }
     public override void OnCreateRoomFailed(short returnCode, string message)
     {

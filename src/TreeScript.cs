@@ -84,6 +84,7 @@ public class TreeScript : MonoBehaviourPunCallbacks, IPunObservable
                 if (Vector3.Distance(GameObject.FindGameObjectsWithTag("Player")[i].transform.position, gameObject.transform.position) <= 100)
                 {
                     print(3);
+                    Farmed(GameObject.FindGameObjectsWithTag("Player")[i].GetComponent<PhotonPlayer>().equipItem.name);
                 }
             }
         }

@@ -1,5 +1,5 @@
 // Stand-in for Photon PUN 2 and the Photon cloud: a server in this process. Its answers reach the game
-// as Photon's do, through callbacks at the start of a later frame to every live MonoBehaviourPunCallbacks.
+// as Photon's do, after a round trip of two frames, through callbacks at the start of a frame to every live MonoBehaviourPunCallbacks.
 // PhotonCloud is for the host and the tests: another player's room, another player joining this room.
 using System;
 using System.Collections.Generic;
@@ -83,7 +83,7 @@ namespace Photon.Pun
 
     public static class PhotonNetwork
     {
-        static List<Action> answers = new List<Action>();
+        static List<(int due, Action answer)> answers = new List<(int, Action)>();
         static bool ready;
         internal static int lastViewId;
         public static Player LocalPlayer = new Player { ActorNumber = 1 };
@@ -98,16 +98,16 @@ namespace Photon.Pun
 
         static PhotonNetwork() => Engine.frameStarted += () =>
         {
-            var now = answers.ToArray();
-            answers.Clear();
-            foreach (var answer in now) answer();
+            var now = answers.Where(a => a.due <= Time.frameCount).ToArray();
+            answers.RemoveAll(now.Contains);
+            foreach (var (due, answer) in now) answer();
         };
 
-        static void Answer(Action state, Action<MonoBehaviourPunCallbacks> callback) => answers.Add(() =>
+        static void Answer(Action state, Action<MonoBehaviourPunCallbacks> callback) => answers.Add((Time.frameCount + 2, () =>
         {
             state?.Invoke();
             foreach (var c in Object.FindObjectsOfType<MonoBehaviourPunCallbacks>()) if (c.enabled) Engine.Safe(() => callback(c));
-        });
+        }));
 
         public static bool ConnectUsingSettings()
         {

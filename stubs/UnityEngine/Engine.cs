@@ -37,6 +37,7 @@ namespace UnityEngine
 
         public static void Step()
         {
+            Time.frameCount++;
             frameStarted?.Invoke();
             Time.time += Time.deltaTime;
             foreach (var go in Live()) foreach (var c in go.components.ToArray()) Awake(c);

@@ -15,6 +15,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float timeScale = 1, time;
+        public static int frameCount;
         public static float deltaTime => 0.02f * timeScale;
         public static float fixedDeltaTime => 0.02f * timeScale;
     }
