@@ -119,7 +119,6 @@ public class Inventory : MonoBehaviourPunCallbacks, IPunObservable
                             save.worlds[GameManager.worldNum].invSave[PlayerInv].ItemCount[i] += remainingCount;
                             CollidingItemsCount[0] -= remainingCount;
                             SetUI(i);
-                            CorrectSlot = true;    
                         }
                     }
                 }
