@@ -19,7 +19,7 @@ public static class Host
         Engine.Step();
     }
 
-    public static void Wait(float seconds)
+    static void Wait(float seconds)
     {
         for (int i = 0; i < Math.Max(1, (int)Math.Round(seconds / 0.02f)); i++) Engine.Step();
     }

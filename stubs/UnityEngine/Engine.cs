@@ -25,12 +25,12 @@ namespace UnityEngine
         static List<(Collider2D, Collider2D, bool)> contacts = new List<(Collider2D, Collider2D, bool)>();
         static bool building;
         public static List<Action> inputs = new List<Action>();
-        public static event Action frameStarted, fixedUpdated;
+        internal static event Action frameStarted, fixedUpdated;
 
         public static void Scene(string name, Action build) => scenes[name] = build;
         public static void Prefab(string path, GameObject template)
         {
-            foreach (var go in Tree(template)) { go.prefab = true; objects.Remove(go); }
+            foreach (var go in Tree(template)) objects.Remove(go);
             prefabs[path] = template;
         }
         public static void Touch(Collider2D a, Collider2D b, bool begin) => contacts.Add((a, b, begin));
@@ -143,7 +143,7 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Debug.LogError(e.InnerException); return null; }
         }
 
-        public static void Safe(Action action)
+        internal static void Safe(Action action)
         {
             try { action(); }
             catch (Exception e) { Debug.LogError(e is TargetInvocationException ? e.InnerException : e); }

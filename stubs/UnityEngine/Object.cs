@@ -18,7 +18,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !ReferenceEquals(o, null) && o.Alive;
         public static bool operator ==(Object a, Object b) => a ? b && ReferenceEquals(a, b) : !b;
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public override string ToString() => name;
 
         public static void Destroy(Object obj) => Engine.destroyQueue.Add(obj);
         public static T Instantiate<T>(T original) where T : Object => Engine.Instantiate(original, null);
@@ -31,7 +30,6 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal List<Component> components = new List<Component>();
-        internal bool prefab;
         bool active = true;
         public string tag = "Untagged";
         public Transform transform;
@@ -79,7 +77,7 @@ namespace UnityEngine
         internal bool awoken;
         public GameObject gameObject => owner;
         public Transform transform => owner.transform;
-        public string tag { get => owner.tag; set => owner.tag = value; }
+        public string tag => owner.tag;
         public override string name { get => owner.name; set => owner.name = value; }
         internal override bool Alive => !destroyed && owner;
 
