@@ -35,8 +35,8 @@ public static class Host
         GameObject Next()
         {
             var name = words[at++];
-            var numbered = at < words.Count && int.TryParse(words[at], out var index);
-            return Find(name, numbered ? int.Parse(words[at++]) : 0);
+            if (at < words.Count && int.TryParse(words[at], out var index)) { at++; return Find(name, index); }
+            return Find(name);
         }
         float Number(int i) => float.Parse(words[i], System.Globalization.CultureInfo.InvariantCulture);
         switch (words.FirstOrDefault())

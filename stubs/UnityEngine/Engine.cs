@@ -40,7 +40,7 @@ namespace UnityEngine
             Time.frameCount++;
             frameStarted?.Invoke();
             Time.time += Time.deltaTime;
-            foreach (var go in Live()) foreach (var c in go.components.ToArray()) Awake(c);
+            AwakeAll(Live());
             foreach (var b in Scripts()) if (!b.started && Runs(b)) { b.started = true; Call(b, "Start"); }
             if (Time.timeScale > 0)
             {
@@ -85,7 +85,7 @@ namespace UnityEngine
             building = true;
             scenes[sceneName]();
             building = false;
-            foreach (var go in Live()) foreach (var c in go.components.ToArray()) Awake(c);
+            AwakeAll(Live());
         }
 
         static void Remove(GameObject go)
@@ -109,6 +109,11 @@ namespace UnityEngine
         static void Each(string method) { foreach (var b in Scripts()) if (b.started && Runs(b)) Call(b, method); }
         internal static IEnumerable<GameObject> Tree(GameObject go) =>
             new[] { go }.Concat(go.transform.children.ToArray().SelectMany(c => Tree(c.gameObject)));
+
+        static void AwakeAll(IEnumerable<GameObject> gameObjects)
+        {
+            foreach (var go in gameObjects) foreach (var c in go.components.ToArray()) Awake(c);
+        }
 
         static void Awake(Component c)
         {
@@ -180,7 +185,7 @@ namespace UnityEngine
                     foreach (var f in Fields(c.GetType())) f.SetValue(to, Copy(f.GetValue(from), map));
                     if (to is Behaviour b) b.enabled = ((Behaviour)c).enabled;
                 }
-            if (!building) foreach (var go in Tree(copy).Where(g => g.activeInHierarchy)) foreach (var c in go.components) Awake(c);
+            if (!building) AwakeAll(Tree(copy).Where(g => g.activeInHierarchy));
             return (T)map[original];
         }
 
