@@ -81,7 +81,7 @@ public class WorldTests : GameTest
         var sheep = Get<AnimalScript>("sheep(Clone)");
         var start = sheep.transform.position;
         Assert.True(Vector3.Distance(start, Host.Find("Player").transform.position) > 5);
-        Run("wait 11");
+        for (int i = 0; i < 100 && sheep.moveTo.Equals(default(Vector2)); i++) Run("wait 0.1");
         Assert.InRange(sheep.moveTo.x - start.x, -3, 2);
         Assert.InRange(sheep.moveTo.y - start.y, -3, 2);
     }
