@@ -230,7 +230,7 @@ namespace UnityEngine
                     foreach (var e in l) list.Add(Copy(e, map));
                     return list;
             }
-            if (!IsData(value.GetType()) || value.GetType() == typeof(string)) return value;
+            if (!IsData(value.GetType())) return value;
             var copy = RuntimeHelpers.GetUninitializedObject(value.GetType());
             foreach (var f in Fields(value.GetType())) f.SetValue(copy, Copy(f.GetValue(value), map));
             return copy;
