@@ -194,7 +194,9 @@ public static class Scenes
         inventory.TExtDrag = Make("TExtDrag", hold).AddComponent<Text>();
         var onSlot = inventory.inventoryGO.transform.GetChild(Inventory.ItemSlotCount - 1).gameObject;
         var sword = Make("sword", onSlot);
-        sword.AddComponent<InventoryDragNDrop>().onslotGO = onSlot;
+        var swordDrag = sword.AddComponent<InventoryDragNDrop>();
+        swordDrag.onslotGO = onSlot;
+        swordDrag.onSlot = Inventory.ItemSlotCount - 1;
         sword.AddComponent<CanvasGroup>(); sword.AddComponent<Image>();
         Button(sword, sword.AddComponent<UseItem>().useItem);
         disable.components = new MonoBehaviour[] { movement, attack, inventory, crafting, health, use.AddComponent<Use>() };

@@ -67,7 +67,9 @@ public class CraftingSystem : MonoBehaviour
                 inv.ImageDrag.enabled = false;
                 inv.ImageDrag.sprite = null;
                 inv.TExtDrag.text = "";
-                ItemImages[slot].enabled = false;
+                ItemImages[slot].sprite = Resources.Load<Sprite>("Items/Sprites/" + inv.invHold.name);
+                ItemImages[slot].enabled = true;
+                ItemText[slot].text = inv.invHold.Count.ToString();
                 inv.invHold.name = "";
                 inv.invHold.Count = 0;
             }
@@ -81,6 +83,8 @@ public class CraftingSystem : MonoBehaviour
                 inv.ImageDrag.sprite = Resources.Load<Sprite>("Items/Sprites/" + inv.invHold.name);
                 inv.save.worlds[GameManager.worldNum].invSave[inv.PlayerInv].ItemName[slot] = tempItemName;
                 inv.save.worlds[GameManager.worldNum].invSave[inv.PlayerInv].ItemCount[slot] = tempItemCount;
+                ItemImages[slot].sprite = Resources.Load<Sprite>("Items/Sprites/" + tempItemName);
+                ItemText[slot].text = tempItemCount.ToString();
 
             }
         }

@@ -99,7 +99,7 @@ public class Inventory : MonoBehaviourPunCallbacks, IPunObservable
                             {
                                 CorrectSlot = false;
                             }
-                            break;
+                            continue;
                         }
                         
                         if (CollidingItemsCount[0] == 0)
@@ -157,7 +157,14 @@ public class Inventory : MonoBehaviourPunCallbacks, IPunObservable
                 }
 
                 Save.save = true;
-                CollidingItemsGO[0].GetPhotonView().RPC("Destroy", RpcTarget.All);
+                if (CorrectSlot)
+                {
+                    CollidingItemsGO[0].GetPhotonView().RPC("Destroy", RpcTarget.All);
+                }
+                else
+                {
+                    CollidingItemsGO[0].GetPhotonView().RPC("UpdateCount", RpcTarget.All, CollidingItemsCount[0]);
+                }
             }
         }
     }
@@ -193,9 +200,9 @@ public class Inventory : MonoBehaviourPunCallbacks, IPunObservable
 
     public void RemoveColliding(GameObject ItemGO, bool destroy)
     {
-        var tempcount = CollidingItemsCount[CollidingItemsGO.IndexOf(ItemGO)];
-        CollidingItems.Remove(ItemGO.name);
-        CollidingItemsCount.Remove(tempcount);
+        var index = CollidingItemsGO.IndexOf(ItemGO);
+        CollidingItems.RemoveAt(index);
+        CollidingItemsCount.RemoveAt(index);
         CollidingItemsGO.Remove(ItemGO);
     }
 

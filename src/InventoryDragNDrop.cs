@@ -61,6 +61,11 @@ public class InventoryDragNDrop : MonoBehaviour, IPointerDownHandler, IBeginDrag
     {
         draging = false;
         canvasGroup.blocksRaycasts = true;
+        if (transform.parent == duringDrag.transform)
+        {
+            transform.parent = onslotGO.transform;
+            transform.position = onslotGO.transform.position;
+        }
         
     }
 

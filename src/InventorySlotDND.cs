@@ -36,6 +36,11 @@ public class InventorySlotDND : MonoBehaviour, IDropHandler
         
         if (inventory.save.worlds[GameManager.worldNum].invSave[inventory.PlayerInv].ItemName[slot] == "")
         {
+            inventory.save.worlds[GameManager.worldNum].invSave[inventory.PlayerInv].ItemName[slot] = inventory.save.worlds[GameManager.worldNum].invSave[inventory.PlayerInv].ItemName[DragSlot];
+            inventory.save.worlds[GameManager.worldNum].invSave[inventory.PlayerInv].ItemCount[slot] = inventory.save.worlds[GameManager.worldNum].invSave[inventory.PlayerInv].ItemCount[DragSlot];
+            inventory.reset(DragSlot);
+            inventoryDragNDrop.onSlot = slot;
+            Save.save = true;
             eventData.pointerDrag.transform.parent = gameObject.transform;
             eventData.pointerDrag.transform.position = gameObject.transform.position;
             eventData.pointerDrag.GetComponent<InventoryDragNDrop>().onslotGO = gameObject;

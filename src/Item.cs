@@ -22,6 +22,7 @@ public class Item : MonoBehaviourPunCallbacks, IPunObservable
             gameObject.name = (string) stream.ReceiveNext();
 
             string spriteName = (string) stream.ReceiveNext();
+            ItemName = spriteName;
             
             if (GetComponent<SpriteRenderer>().sprite.name != spriteName)
             {
@@ -46,6 +47,7 @@ public class Item : MonoBehaviourPunCallbacks, IPunObservable
         GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Items/Sprites/" + Itemnames);
     }
     
+    [PunRPC]
     public void UpdateCount(int newCount)
     {
         count = newCount;

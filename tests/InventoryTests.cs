@@ -19,13 +19,19 @@ public class InventoryTests : GameTest
     }
 
     [Fact]
-    public void AStackFillsUpToItsMaxCountAndTheRestGoesToEmptySlots()
+    public void AStackFillsUpToItsMaxCountAndTheRestGoesToEmptySlotsOrStaysInTheWorld()
     {
         NewWorld();
         Slots.ItemName[0] = "woodlog";
         Slots.ItemCount[0] = 18;
+        for (int i = 1; i < Inventory.ItemSlotCount; i++) (Slots.ItemName[i], Slots.ItemCount[i]) = ("sappling", 1);
         Get<Item>("woodlog").count = 25;
         Run("touch Use woodlog", "button Use");
+        Assert.Equal((20, 23), (Slots.ItemCount[0], Get<Item>("woodlog").count));
+
+        Get<Inventory>("Player").reset(1);
+        Get<Inventory>("Player").reset(2);
+        Run("button Use");
         Assert.Equal(new[] { 20, 20, 3 }, Slots.ItemCount[..3]);
         Assert.Equal(new[] { "woodlog", "woodlog", "woodlog" }, Slots.ItemName[..3]);
     }
@@ -34,7 +40,11 @@ public class InventoryTests : GameTest
     public void AnItemThatStopsTouchingIsForgottenWithItsOwnCount()
     {
         NewWorld();
-        Run("touch Use woodlog", "touch Use sappling", "leave Use sappling", "button Use");
+        Get<Item>("sappling").count = 5;
+        var stone = Object.Instantiate(Host.Find("sappling"));
+        stone.name = "stone";
+        stone.GetComponent<Item>().count = 3;
+        Run("touch Use woodlog", "touch Use sappling", "touch Use stone", "leave Use stone", "leave Use sappling", "button Use");
         Assert.Equal("woodlog", Slots.ItemName[0]);
         Assert.Equal(3, Slots.ItemCount[0]);
         Assert.Equal("", Slots.ItemName[1]);
@@ -72,19 +82,28 @@ public class InventoryTests : GameTest
         Assert.True(Get<Image>("ImageDrag").enabled);
         Run("click \"CraftingSlot (1)\"");
         Assert.Equal(("", "woodlog", 3), (hold.name, Slots.ItemName[1], Slots.ItemCount[1]));
+        var crafting = Get<CraftingSystem>("Player");
+        Assert.Equal((true, "woodlog", "3"), (crafting.ItemImages[1].enabled, crafting.ItemImages[1].sprite.name, crafting.ItemText[1].text));
+        Run("touch Use sappling", "button Use", "click \"CraftingSlot (0)\"", "click \"CraftingSlot (1)\"");
+        Assert.Equal(("woodlog", "sappling", "2"), (hold.name, crafting.ItemImages[1].sprite.name, crafting.ItemText[1].text));
     }
 
     [Fact]
     public void ADraggedItemStaysOnAnEmptySlotAndGoesBackFromAFullOne()
     {
         NewWorld();
+        (Slots.ItemName[31], Slots.ItemCount[31]) = ("sword", 1);
         Run("touch Use woodlog", "button Use", "button InventoryOpen", "wait 0.02");
         var sword = Host.Find("sword");
         Run("drag sword \"InvenotrySlot (5)\"");
         Assert.Equal(Host.Find("InvenotrySlot (5)").transform, sword.transform.parent);
         Assert.Equal(Host.Find("InvenotrySlot (5)").transform.position, sword.transform.position);
+        Assert.Equal(("sword", 1, ""), (Slots.ItemName[5], Slots.ItemCount[5], Slots.ItemName[31]));
         Run("drag sword \"InvenotrySlot (0)\"");
         Assert.Equal(Host.Find("InvenotrySlot (5)").transform, sword.transform.parent);
+        Run("drag sword Inventory");
+        Assert.Equal(Host.Find("InvenotrySlot (5)").transform, sword.transform.parent);
+        Assert.Equal(Host.Find("InvenotrySlot (5)").transform.position, sword.transform.position);
     }
 
     [Fact]
