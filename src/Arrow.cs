@@ -10,7 +10,7 @@ public class Arrow : MonoBehaviourPunCallbacks
     }
     void OnTriggerEnter2D(Collider2D col)
     {
-        if (col.gameObject.GetPhotonView().ViewID != viewID)
+        if (photonView.IsMine && (col.gameObject.GetPhotonView() == null || col.gameObject.GetPhotonView().ViewID != viewID))
         {
             if (col.gameObject.tag == "Player")
             {

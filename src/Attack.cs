@@ -31,15 +31,16 @@ public class Attack : MonoBehaviourPunCallbacks
                 if (Input.GetKeyDown(KeyCode.Mouse0))
                 {
                     bool hitObject = false;
-                    if (AttackCollisionCheck.trigger)
+                    AttackCollisionCheck handsCheck = HandsCollider.GetComponent<AttackCollisionCheck>();
+                    if (handsCheck.trigger)
                     {
-                        if (AttackCollisionCheck.coltag == "Player")
+                        if (handsCheck.coltag == "Player")
                         {
-                            if (AttackCollisionCheck.colobj != gameObject)
+                            if (handsCheck.colobj != gameObject)
                             {
-                                if (AttackCollisionCheck.colobj.GetComponent<PhotonPlayer>() != null)
+                                if (handsCheck.colobj.GetComponent<PhotonPlayer>() != null)
                                 {
-                                    AttackCollisionCheck.colobj.GetComponent<Health>().PV.RPC("TakeDamage", RpcTarget.All, dmg, AttackCollisionCheck.colobj.GetComponent<PhotonView>().ViewID);
+                                    handsCheck.colobj.GetComponent<Health>().PV.RPC("TakeDamage", RpcTarget.All, dmg, handsCheck.colobj.GetComponent<PhotonView>().ViewID);
                                 }
                             }
                         }

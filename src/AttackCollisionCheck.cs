@@ -3,9 +3,9 @@ using Photon.Pun;
 
 public class AttackCollisionCheck : MonoBehaviourPunCallbacks
 {
-    public static bool trigger;
-    public static string coltag;
-    public static GameObject colobj;
+    public bool trigger;
+    public string coltag;
+    public GameObject colobj;
     void OnTriggerStay2D(Collider2D collision)
     {
         trigger = true;

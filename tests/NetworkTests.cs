@@ -77,6 +77,9 @@ public class NetworkTests : GameTest
         Assert.Equal(49, Get<Health>("Bob").health);
         Run("leave HandsCollider Bob", "key Mouse0");
         Assert.Equal(49, Get<Health>("Bob").health);
+        var carol = PhotonCloud.Join("Carol");
+        Run("touch HandsCollider 1 Carol", "key Mouse0");
+        Assert.Equal(50, carol.GetComponent<Health>().health);
     }
 
     [Fact]
@@ -110,14 +113,23 @@ public class NetworkTests : GameTest
         GoOnline();
         var bob = PhotonCloud.Join("Bob");
         var arrow = PhotonNetwork.Instantiate("Arrow", new Vector3(0, 5, 0), Quaternion.identity).GetComponent<Arrow>();
-        arrow.viewID = bob.GetPhotonView().ViewID;
+        arrow.viewID = Get<PhotonView>("PlayerHost").ViewID;
         Run("wait 0.5");
         Assert.Equal(3, arrow.transform.position.y, 1);
-        Run("touch \"Arrow(Clone)\" Bob");
-        Assert.Equal(50, bob.GetComponent<Health>().health);
         Run("touch \"Arrow(Clone)\" PlayerHost");
-        Assert.Equal(48, Get<Health>("PlayerHost").health);
+        Assert.Equal(50, Get<Health>("PlayerHost").health);
+        Run("touch \"Arrow(Clone)\" Bob");
+        Assert.Equal(48, bob.GetComponent<Health>().health);
         Assert.False(arrow);
+
+        var bobsArrow = PhotonNetwork.Instantiate("Arrow", Vector3.zero, Quaternion.identity).GetComponent<Arrow>();
+        (bobsArrow.viewID, bobsArrow.photonView.Owner) = (bob.GetPhotonView().ViewID, bob.GetPhotonView().Owner);
+        Run("touch \"Arrow(Clone)\" PlayerHost");
+        Assert.Equal(50, Get<Health>("PlayerHost").health);
+        Assert.True(bobsArrow);
+        bobsArrow.photonView.Owner = PhotonNetwork.LocalPlayer;
+        Run("touch \"Arrow(Clone)\" Rock");
+        Assert.False(bobsArrow);
     }
 
     [Fact]
