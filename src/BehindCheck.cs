@@ -37,7 +37,7 @@ public class BehindCheck : MonoBehaviour
         {
             if (rend.color.a != 1)
             {
-                currentalpha += 3 * Time.deltaTime;
+                currentalpha = Mathf.Min(currentalpha + 3 * Time.deltaTime, 1);
                 rend.color = new Color(r, g, b, currentalpha);
             }
         }

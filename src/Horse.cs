@@ -51,7 +51,7 @@ public class Horse : MonoBehaviourPunCallbacks, IPunObservable
             {
                 if (!isUsed)
                 {
-                    photonView.RPC("UseHorse", RpcTarget.All);
+                    photonView.RPC("UseHorse", RpcTarget.All, Player.GetComponent<PhotonView>().ViewID);
                     {
                         Player.GetComponent<MovementScript>().enabled = false;
                     }
@@ -74,7 +74,7 @@ public class Horse : MonoBehaviourPunCallbacks, IPunObservable
 
         if (isUsed)
         {
-            Player.transform.position = gameObject.transform.position;
+            PhotonView.Find(PlayerSyncID).transform.position = gameObject.transform.position;
         }
     }
 
@@ -100,7 +100,7 @@ public class Horse : MonoBehaviourPunCallbacks, IPunObservable
     }
     void OnTriggerExit2D(Collider2D col)
     {
-        if (col.gameObject.tag == "Player")
+        if (col.gameObject.tag == "Player" && col.gameObject == Player)
         {
             isCollided = false;
             Player = null;
@@ -123,10 +123,10 @@ public class Horse : MonoBehaviourPunCallbacks, IPunObservable
     }
 
     [PunRPC]
-    public void UseHorse()
+    public void UseHorse(int viewID)
     {
         isUsed = true;
-        PlayerSyncID = Player.gameObject.GetComponent<PhotonView>().ViewID;
+        PlayerSyncID = viewID;
     }
 
     [PunRPC]

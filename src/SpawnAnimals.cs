@@ -21,6 +21,7 @@ public class SpawnAnimals : MonoBehaviourPunCallbacks
         PhotonNetwork.Instantiate("sheep", new Vector3(x,y,0), Quaternion.identity, 0, null);
         x = 0;
         y = 0;
+        first = true;
         StartCoroutine("Wait");
     }
 
@@ -32,17 +33,22 @@ public class SpawnAnimals : MonoBehaviourPunCallbacks
 
     public void Calculate()
     {
+        if (GameObject.FindGameObjectsWithTag("Player").Length == 0)
+        {
+            StartCoroutine("Wait");
+            return;
+        }
         bool nah = false;
         for (int i = 0; i < GameObject.FindGameObjectsWithTag("Player").Length; i++)
         {
             if (Vector3.Distance(new Vector3(x, y, 0), GameObject.FindGameObjectsWithTag("Player")[i].transform.position) > 5 && !first)
             {
                 nah = true;
-                first = true;
             }
             else
             {
                 nah = false;
+                break;
             }
         }
         if (!nah)

@@ -1,4 +1,5 @@
 using System.Linq;
+using Photon.Pun;
 using UnityEngine;
 using Xunit;
 
@@ -46,6 +47,22 @@ public class WorldTests : GameTest
     }
 
     [Fact]
+    public void OnlineTheRiderDismountsAfterAnotherPlayerLeftAndAnotherClientsRiderIsCarried()
+    {
+        NewWorld();
+        GoOnline();
+        var bob = PhotonCloud.Join("Bob");
+        var horse = Get<Horse>("Horse");
+        Run("touch Horse PlayerHost", "touch Horse Bob", "key F", "leave Horse Bob", "key F");
+        Assert.False(horse.isUsed);
+
+        horse.photonView.RPC("UseHorse", RpcTarget.All, bob.GetPhotonView().ViewID);
+        Run("wait 0.1");
+        Assert.Equal((true, bob.GetPhotonView().ViewID), (horse.isUsed, horse.PlayerSyncID));
+        Assert.Equal(horse.transform.position, bob.transform.position);
+    }
+
+    [Fact]
     public void ATreeGrowsThroughItsStagesAndFadesWhileThePlayerIsBehindIt()
     {
         NewWorld();
@@ -77,13 +94,21 @@ public class WorldTests : GameTest
     public void SheepSpawnAwayFromThePlayersAndWander()
     {
         NewWorld();
-        Run("wait 3.1");
+        GoOnline();
+        Run("other Bob", "wait 3.1");
         var sheep = Get<AnimalScript>("sheep(Clone)");
         var start = sheep.transform.position;
-        Assert.True(Vector3.Distance(start, Host.Find("Player").transform.position) > 5);
+        Assert.True(Vector3.Distance(start, Host.Find("PlayerHost").transform.position) > 5);
+        Assert.True(Vector3.Distance(start, Host.Find("Bob").transform.position) > 5);
         for (int i = 0; i < 100 && sheep.moveTo.Equals(default(Vector2)); i++) Run("wait 0.1");
         Assert.InRange(sheep.moveTo.x - start.x, -3, 2);
         Assert.InRange(sheep.moveTo.y - start.y, -3, 2);
+
+        var flock = Object.FindObjectsOfType<AnimalScript>().Length;
+        Object.Destroy(Host.Find("PlayerHost"));
+        Object.Destroy(Host.Find("Bob"));
+        Run("wait 3.1");
+        Assert.Equal(flock, Object.FindObjectsOfType<AnimalScript>().Length);
     }
 
     [Fact]

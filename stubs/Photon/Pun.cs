@@ -60,6 +60,8 @@ namespace Photon.Pun
         }
 
         public void RequestOwnership() => Owner = PhotonNetwork.LocalPlayer;
+
+        public static PhotonView Find(int viewID) => PhotonNetwork.PhotonViews.FirstOrDefault(v => v.ViewID == viewID);
     }
 
     public static class PhotonExtensions
