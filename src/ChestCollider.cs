@@ -8,10 +8,10 @@ public class ChestCollider : MonoBehaviour
     public ChestScript chestScript;
     void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.CompareTag("Player")) chestScript.OnTriggger(collision);
+        if (collision.CompareTag("Player")) chestScript.OnTrigger(collision);
     }
     void OnTriggerExit2D(Collider2D collision)
     {
-        if (collision.CompareTag("Player")) chestScript.OnExxxit(collision);
+        if (collision.CompareTag("Player")) chestScript.OnExit(collision);
     }
 }

@@ -58,7 +58,7 @@ public class ChestScript : MonoBehaviourPunCallbacks, IPunObservable
         animator.SetBool("open", opened);
     }
 
-    public void OnTriggger(Collider2D col)
+    public void OnTrigger(Collider2D col)
     {
         if (col.gameObject.GetPhotonView().IsMine)
         {
@@ -66,7 +66,7 @@ public class ChestScript : MonoBehaviourPunCallbacks, IPunObservable
         }
         
     }
-    public void OnExxxit(Collider2D col)
+    public void OnExit(Collider2D col)
     {
         if (col.gameObject.GetPhotonView().IsMine)
         {
