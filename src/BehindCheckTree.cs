@@ -7,7 +7,7 @@ public class BehindCheckTree : MonoBehaviourPunCallbacks
     public bool changeup;
     public bool changedown;
 
-    public float f1, f2;
+    public float fadeOutAlpha, fadeInAlpha;
 
     void OnTriggerEnter2D(Collider2D collision)
     {
@@ -23,8 +23,8 @@ public class BehindCheckTree : MonoBehaviourPunCallbacks
     // Start is called before the first frame update
     void Start()
     {
-        f1 = 1f;
-        f2 = 0.2f;
+        fadeOutAlpha = 1f;
+        fadeInAlpha = 0.2f;
     }
 
     void OnTriggerExit2D(Collider2D collision)
@@ -41,26 +41,26 @@ public class BehindCheckTree : MonoBehaviourPunCallbacks
 
     void FixedUpdate()
     {
-        if (f1 < 0.2f)
+        if (fadeOutAlpha < 0.2f)
         {
-            f1 = 1f;
+            fadeOutAlpha = 1f;
             changedown = false;
         }
-        if (f2 > 1f)
+        if (fadeInAlpha > 1f)
         {
-            f2 = 0.2f;
+            fadeInAlpha = 0.2f;
             changeup = false;
         }
-        if (changedown == true && f1 >= 0.2)
+        if (changedown == true && fadeOutAlpha >= 0.2)
         {
-            transform.parent.transform.GetChild(1).GetComponent<SpriteRenderer>().color = new Color(255, 255, 255, f1);
-            f1 -= 4* Time.deltaTime;
+            transform.parent.transform.GetChild(1).GetComponent<SpriteRenderer>().color = new Color(255, 255, 255, fadeOutAlpha);
+            fadeOutAlpha -= 4* Time.deltaTime;
 
         }
-        if (changeup == true && f1 <= 1)
+        if (changeup == true && fadeOutAlpha <= 1)
         {
-            transform.parent.transform.GetChild(1).GetComponent<SpriteRenderer>().color = new Color(255, 255, 255, f2);
-            f2 += 4 * Time.deltaTime;
+            transform.parent.transform.GetChild(1).GetComponent<SpriteRenderer>().color = new Color(255, 255, 255, fadeInAlpha);
+            fadeInAlpha += 4 * Time.deltaTime;
         }
     }
 
