@@ -38,20 +38,20 @@ public class SpawnAnimals : MonoBehaviourPunCallbacks
             StartCoroutine("Wait");
             return;
         }
-        bool nah = false;
+        bool farFromPlayers = false;
         for (int i = 0; i < GameObject.FindGameObjectsWithTag("Player").Length; i++)
         {
             if (Vector3.Distance(new Vector3(x, y, 0), GameObject.FindGameObjectsWithTag("Player")[i].transform.position) > 5 && !first)
             {
-                nah = true;
+                farFromPlayers = true;
             }
             else
             {
-                nah = false;
+                farFromPlayers = false;
                 break;
             }
         }
-        if (!nah)
+        if (!farFromPlayers)
         {
             first = false;
             y = Random.Range(-5, 5);
