@@ -17,15 +17,15 @@ namespace elnotec.Utilities
         [HideInInspector]
         public string name;
 
-        public MarkerNameType(MarkerType vitalType)
+        public MarkerNameType(MarkerType markerType)
         {
-            type = vitalType;
-            name = Enum.GetName(typeof(MarkerType), vitalType);
+            type = markerType;
+            name = Enum.GetName(typeof(MarkerType), markerType);
             hash = name.GetHashCode();
         }
         public MarkerNameType(string name)
         {
-            type = (MarkerType)NameTypeUtils.GetVitalTypeForName(name, enumNames);
+            type = (MarkerType)NameTypeUtils.GetMarkerTypeForName(name, enumNames);
             this.name = name;
             hash = name.GetHashCode();
         }
@@ -39,7 +39,7 @@ namespace elnotec.Utilities
 
     static public class NameTypeUtils
     {
-        public static int GetVitalTypeForName(string name, string[] enumNames)
+        public static int GetMarkerTypeForName(string name, string[] enumNames)
         {
             for (int i = 0; i < enumNames.Length; i++)
                 if (name == enumNames[i])
