@@ -15,13 +15,13 @@ public class LokaleUI : MonoBehaviourPunCallbacks
     {
         for (int i = 0; i < HealthBarImages.Count; i++)
         {
-            if (int.Parse(Mathf.Floor(health / 5).ToString()) >= i + 1)
+            if (health / 5 >= i + 1)
             {
                 HealthBarImages[i].sprite = HealthSprites[5];
             }
-            else if ((int.Parse(Mathf.Floor(health / 5).ToString()) + 1) >= i + 1)
+            else if ((health / 5 + 1) >= i + 1)
             {
-                HealthBarImages[i].sprite = HealthSprites[health - (int.Parse(Mathf.Floor(health / 5).ToString()) * 5)];
+                HealthBarImages[i].sprite = HealthSprites[health - (health / 5 * 5)];
             }
             else
             {

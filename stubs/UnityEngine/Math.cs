@@ -73,7 +73,6 @@ namespace UnityEngine
     {
         public const float Rad2Deg = 180f / MathF.PI, Deg2Rad = MathF.PI / 180f;
         public static float Atan2(float y, float x) => MathF.Atan2(y, x);
-        public static float Floor(float f) => MathF.Floor(f);
         public static float Min(float a, float b) => MathF.Min(a, b);
         public static int RoundToInt(float f) => (int)MathF.Round(f);
     }
