@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 public class InventorySave
 {
     public static int ItemSlotCount = 32;
-    public int ItemSlotCount2 = 32;
+    public int ItemSlotCount2 = ItemSlotCount;
     public string[] ItemName = new string[ItemSlotCount];
     public int[] ItemCount = new int[ItemSlotCount];
 }
