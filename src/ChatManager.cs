@@ -36,7 +36,7 @@ public class ChatManager : MonoBehaviour, IChatClientListener
     }
     public void OnGetMessages(string channelName, string[] senders, object[] messages)
     {
-        if (SceneManager.GetActiveScene().name == "Island_Online")
+        if (SceneManager.GetActiveScene().name == GameManager.OnlineScene_SceneName)
         {
             if (channelName == "PRIVATE " + PhotonNetwork.CurrentRoom.Name)
             {
@@ -98,7 +98,7 @@ public class ChatManager : MonoBehaviour, IChatClientListener
         {
             DONTDESTROYONLOADCHATUI.SetActive(!DONTDESTROYONLOADCHATUI.activeSelf);
         }
-       if (subed == false && SceneManager.GetActiveScene().name == "Island_Online" && PhotonNetwork.InRoom)
+       if (subed == false && SceneManager.GetActiveScene().name == GameManager.OnlineScene_SceneName && PhotonNetwork.InRoom)
         {
             subed = true;
             chatclient.Subscribe(new string[] { "PRIVATE " + PhotonNetwork.CurrentRoom.Name });
@@ -121,7 +121,7 @@ public class ChatManager : MonoBehaviour, IChatClientListener
         if (ChatField.text != "")
         {
             string message = ChatField.text;
-            if (SceneManager.GetActiveScene().name == "Island_Online")
+            if (SceneManager.GetActiveScene().name == GameManager.OnlineScene_SceneName)
                 chatclient.PublishMessage("PRIVATE " + PhotonNetwork.CurrentRoom.Name, message);
             ChatField.text = "";
         }
